@@ -58,9 +58,8 @@ namespace Game.Behaviours
         }
 
         /// <summary>
-        /// -1 marks the value as not yet computed. Only the Length getter fills it, so
-        /// TrackStartPos, TrackFinishPos and the evaluation code see -1 until Length has been read
-        /// once.
+        /// -1 marks the value as not yet computed. Only the Length getter fills it, so every
+        /// reader goes through Length.
         /// </summary>
         private float _length = -1;
         public float Length
@@ -91,12 +90,12 @@ namespace Game.Behaviours
         {
             // The percentages are 0–100. For example, 5 on a 2000-unit track gives 5 × 0.01 × 2000
             // = 100.
-            get { return _splineStartPercentage * 0.01f * _length;  }
+            get { return _splineStartPercentage * 0.01f * Length;  }
         }
 
         public float TrackFinishPos
         {
-            get { return _splineFinishPercentage * 0.01f * _length; }
+            get { return _splineFinishPercentage * 0.01f * Length; }
         }
 
         public TurnBehaviour[] Turns
@@ -120,7 +119,7 @@ namespace Game.Behaviours
             {
                 // t runs from 1 down to 0 in steps of 1/9.
                 float t = 1f - (float)i / (float)(steps - 1);
-                Vector3 carPos = EvaluateSplineNormalized((carTrackPos + distance * t) / _length, 0, 0);
+                Vector3 carPos = EvaluateSplineNormalized((carTrackPos + distance * t) / Length, 0, 0);
                 if (Math.PointInsideBox(carPos + Vector3.up * 0.5f, _turns[turnIndex].Begin))
                 {
                     return true;
@@ -133,7 +132,7 @@ namespace Game.Behaviours
         {
             // t is a fraction of the track length, not a percentage; for example, trackPos 500 on
             // a 2000-unit track passes t = 0.25.
-            if (trackPos / _length >= t)
+            if (trackPos / Length >= t)
             {
                 return true;
             }
@@ -163,8 +162,8 @@ namespace Game.Behaviours
             // A reversed circuit is run from the spline's end, so t maps to 1 - t.
             t = Mathf.Clamp01(ReverseFactor < 0 ? 1f - t : t);
            
-            float t2 = t + d1 / _length;
-            float t3 = t + d2 / _length;
+            float t2 = t + d1 / Length;
+            float t3 = t + d2 / Length;
 
             if (_isLoop)
             {
@@ -188,8 +187,8 @@ namespace Game.Behaviours
             {
                 // ultimo punto
                 // para no utilizar t2
-                float t05 = t - d1 / _length;
-                float t06 = t - d2 / _length;
+                float t05 = t - d1 / Length;
+                float t06 = t - d2 / Length;
 
                 Vector3 pos05 = _shape.splines[0].Interpolate(t05, true, ref knot);
                 Vector3 pos06 = _shape.splines[0].Interpolate(t06, true, ref knot);

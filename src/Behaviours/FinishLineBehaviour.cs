@@ -5,7 +5,6 @@ using Game.Behaviours;
 namespace Game.Behaviours
 {
     using AlleTroPlatform.Utils;
-    using AlleTroPlatform.Tweening;
 
     /// <summary>
     /// Tests whether a world point lies inside the finish-line box collider.

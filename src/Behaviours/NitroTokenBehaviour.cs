@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using AlleTroPlatform.Tweening;
 using Game.Managers;
-using AlleTroPlatform.Tweening.Notifications.Tweeners;
 
 namespace Game.Behaviours
 {

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Game.Behaviours
+{
+    public class RaceCameraBehaviour : MonoBehaviour
+    {
+    }
+}
