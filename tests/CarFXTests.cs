@@ -18,13 +18,21 @@ public class CarFXTests
         return emitting;
     }
 
+    /// <summary>
+    /// A car beside its race manager, after the frame in which it starts listening.
+    /// </summary>
+    private static RaceManager StartRace(out ParticleSystem[] systems)
+    {
+        Scene.Car(out systems);
+        Engine.Play(Engine.FrameTime);
+        return RaceManager.Instance;
+    }
+
     [Fact]
     public void ComboChangesPlayTheirEffectAfterItsDelayForItsDuration()
     {
         ParticleSystem[] systems;
-        Scene.Car(out systems);
-        Engine.Play(Engine.FrameTime);
-        RaceManager race = RaceManager.Instance;
+        RaceManager race = StartRace(out systems);
         Assert.Empty(Emitting(systems));
 
         // Another car's events.
@@ -54,9 +62,7 @@ public class CarFXTests
     public void DriftConversionStopsInUberNitro()
     {
         ParticleSystem[] systems;
-        Scene.Car(out systems);
-        Engine.Play(Engine.FrameTime);
-        RaceManager race = RaceManager.Instance;
+        RaceManager race = StartRace(out systems);
 
         race.OnDrift(0, true, true, false, false, 10f, 30f, 0f, 0.5f, 0f);
         Engine.Play(0.12f);
