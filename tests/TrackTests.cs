@@ -48,6 +48,11 @@ public class TrackTests
         AssertClose(new Vector3(0.3827f, 0, 0.9239f), rotation * Vector3.forward);
         Assert.Equal(1f, direction);
 
+        // A fresh circuit, whose Length nothing has read yet, looks ahead in the same way.
+        Scene.Circuit(false).EvaluateSplineNormalized(0.4f, 10f, 0f, 0f, out position, out rotation, out direction);
+        AssertClose(Vector3.forward, rotation * Vector3.forward);
+        Assert.Equal(1f, direction);
+
         // Reversed, the track runs from the spline's end: 5 units before its finish it is 5 units
         // from the spline's start, and as nothing lies ahead the points behind give the direction.
         CircuitBehaviour reversed = Scene.Circuit(true);
