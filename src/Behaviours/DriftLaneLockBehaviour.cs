@@ -236,11 +236,11 @@ namespace Game.Behaviours
             {
                 // Moving diagonally outward and back: at t = 1 the strip is offset by
                 // _arrowOffsetFar on both axes and drawn at double size.
-                transform.localPosition = _position + transform.right * _arrowOffsetFar * t - transform.forward * _arrowOffsetFar * t;
+                transform.localPosition = _position + transform.localRotation * Vector3.right * _arrowOffsetFar * t - transform.localRotation * Vector3.forward * _arrowOffsetFar * t;
             }
             else
             {
-                transform.localPosition = _position - transform.right * _arrowOffsetFar * t - transform.forward * _arrowOffsetFar * t;
+                transform.localPosition = _position - transform.localRotation * Vector3.right * _arrowOffsetFar * t - transform.localRotation * Vector3.forward * _arrowOffsetFar * t;
             }
 
             float v = Mathf.Lerp(1f, 2f, t);
