@@ -118,7 +118,7 @@ namespace Game.Behaviours
             for (int i = 0; i < steps; ++i)
             {
                 // t runs from 1 down to 0 in steps of 1/9.
-                float t = 1f - (float)i / (float)(steps - 1);
+                float t = 1f - (float)i / (steps - 1);
                 Vector3 carPos = EvaluateSplineNormalized((carTrackPos + distance * t) / Length, 0, 0);
                 if (Math.PointInsideBox(carPos + Vector3.up * 0.5f, _turns[turnIndex].Begin))
                 {
@@ -152,7 +152,7 @@ namespace Game.Behaviours
             }
 
             int knot = 0;
-            float subt = 0f;
+            float twist = 0f;
 
             // The look-ahead distances in world units; they are negated on reversed circuits so
             // they point along the driving direction.
@@ -173,7 +173,7 @@ namespace Game.Behaviours
 
             Vector3 dir = Vector3.forward;
 
-            Vector3 pos1 = _shape.splines[0].Interpolate(t, true, ref knot, ref subt);
+            Vector3 pos1 = _shape.splines[0].Interpolate(t, true, ref knot, ref twist);
 
             // in world space
             pos1 = _shape.transform.TransformPoint(pos1);
@@ -220,11 +220,10 @@ namespace Game.Behaviours
             }
 
             Vector3 right = Vector3.Cross(dir, Vector3.up);
-            // The angle given is subt as returned by Interpolate, used directly as degrees of roll
-            // around dir.
-            Quaternion yRot = Quaternion.AngleAxis(subt, dir);
+            // The twist returned by Interpolate is used directly as degrees of roll around dir.
+            Quaternion twistRotation = Quaternion.AngleAxis(twist, dir);
 
-            right = yRot * right;
+            right = twistRotation * right;
 
             var up = Vector3.Cross(right, dir);
 
