@@ -71,7 +71,6 @@ namespace Game.Behaviours
             driftLaneLock.transform.parent = pattern.transform;
 
             MeshFilter mf = driftLaneLock.GetComponent<MeshFilter>();
-            MeshRenderer mr = driftLaneLock.GetComponent<MeshRenderer>();
             List<Vector3> vertices = new List<Vector3>();
             List<Vector2> uvs = new List<Vector2>();
             List<int> triangles = new List<int>();

@@ -28,7 +28,7 @@ namespace Game.Managers
         {
             AlleTro.Bridge.startHeyzapAds("YOUR_HEYZAP_PUBLISHER_ID", "FLAG_NO_OPTIONS");
             AlleTro.Bridge.setDisplayListenerHeyzapAds("IncentivizedAdDisplayListener");
-            AlleTro.Bridge.IncentivizedAdDisplayListenerDelegate += new Action<string, string>(IncentivizedAdDisplayListener);
+            AlleTro.Bridge.IncentivizedAdDisplayListenerDelegate += IncentivizedAdDisplayListener;
 
             AlleTro.Bridge.fetchHZIncentivizedAd(TAG_FUEL);
             AlleTro.Bridge.fetchHZIncentivizedAd(TAG_RETRY);
